@@ -7,11 +7,9 @@ using HarmonyLib;
 using DiskCardGame;
 using InscryptionAPI.Card;
 using InscryptionAPI.Guid;
-using InscryptionAPI.Encounters;
 using InscryptionAPI.Ascension;
 
 using GBC;
-using UnityEngine.SceneManagement;
 namespace ModTemplate
 {
     [BepInPlugin(PluginGuid, PluginName, PluginVersion)]
