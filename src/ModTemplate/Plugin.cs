@@ -32,8 +32,8 @@ namespace ModTemplate
             InscryptionAPI.Ascension.AscensionScreenManager.RegisterScreen<LandSelectionAscensionScreen>();
             // The Harmony id reuses the plugin GUID, which keeps these patches distinct from other
             // mods' patches.
-            Harmony hy = new Harmony(PluginGuid);
-            Part1CardDrawPiles_SideDeckData_Patch.Register(hy);
+            Harmony harmony = new Harmony(PluginGuid);
+            Part1CardDrawPiles_SideDeckData_Patch.Register(harmony);
         }
 
         private void RegisterCards()
