@@ -307,7 +307,6 @@ namespace ModTemplate
             public override void OnEnable()
             {
                 base.OnEnable();
-                lands = new List<CardInfo>();
                 lands = LandDistribution;
                 LandDistribution = lands;
                 ShowPage();
